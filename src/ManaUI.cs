@@ -158,7 +158,7 @@ public class ManaUI : Regist
             }
             { //C_Achieve
                 str = "C_Achieve";
-                TweenRoot tween0 = ManaAnim.CreateTweenOutline(ManaReso.Get("C_Achieve"), 0, 0.7882353f, 1, true, true, Curve.EaseOutQuad);
+                TweenRoot tween0 = ExtensionAnim.CreateTweenOutline(ManaReso.Get("C_Achieve"), 0, 0.7882353f, 1, true, true, Curve.EaseOutQuad);
                 tween0.PingPong = true;
                 ManaReso.AddButtonEvent("C_Achieve", () => 
                 {
@@ -169,7 +169,7 @@ public class ManaUI : Regist
             }
             { //C_Manage
                 str = "C_Manage";
-                TweenRoot tween0 = ManaAnim.CreateTweenOutline(ManaReso.Get("C_Manage"), 0, 0.7882353f, 1, true, true, Curve.EaseOutQuad);
+                TweenRoot tween0 = ExtensionAnim.CreateTweenOutline(ManaReso.Get("C_Manage"), 0, 0.7882353f, 1, true, true, Curve.EaseOutQuad);
                 tween0.PingPong = true;
                 ManaReso.AddButtonEvent("C_Manage", () =>
                 {
@@ -812,7 +812,7 @@ public class ManaUI : Regist
                 str = "F_PersonLab";
                 {
                     TweenRoot tweenOutline;
-                    tweenOutline = ManaAnim.CreateTweenOutline(ManaReso.Get(str), 0, 0.7882353f, 1, true, true, Curve.EaseOutQuad);
+                    tweenOutline = ExtensionAnim.CreateTweenOutline(ManaReso.Get(str), 0, 0.7882353f, 1, true, true, Curve.EaseOutQuad);
                     tweenOutline.PingPong = true;
                 }
                 ManaReso.AddButtonEvent("F_CoinPersonBtn", () =>
@@ -825,7 +825,7 @@ public class ManaUI : Regist
                 str = "F_CoinPersonLab";
                 {
                     TweenRoot tweenOutline;
-                    tweenOutline = ManaAnim.CreateTweenOutline(ManaReso.Get(str), 0, 0.7882353f, 1, true, true, Curve.EaseOutQuad);
+                    tweenOutline = ExtensionAnim.CreateTweenOutline(ManaReso.Get(str), 0, 0.7882353f, 1, true, true, Curve.EaseOutQuad);
                     tweenOutline.PingPong = true;
                 }
             }
