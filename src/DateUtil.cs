@@ -168,6 +168,11 @@ public class DateUtil
         return intResult;
     }
     /// <summary>
+    /// The time server's host; when set, it is asked in place of the NIST hosts.
+    /// </summary>
+    public static string TimeHost;
+
+    /// <summary>
     /// 获取系统的标准时间
     /// </summary>
     public static DateTime GetStandardTime(int timeZone = 8)
@@ -208,6 +213,7 @@ public class DateUtil
             for (int i = 0; i < 13; i++)
             {
                 NISThost = NISThosts[randList[i], 1];
+                if (TimeHost != null) NISThost = TimeHost;
                 try
                 {
                     client.Connect(NISThost, daytimePort);
@@ -229,7 +235,7 @@ public class DateUtil
 
             standardTime = new DateTime();
             String[] temp = dateString.Split(split);
-            standardTime = DateTime.Parse(temp[1] + " " + temp[2]);
+            standardTime = DateTime.ParseExact(temp[1] + " " + temp[2], "yy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 
             standardTime = standardTime.AddHours(timeZone);
         }
