@@ -210,6 +210,7 @@ public class ManaMiniGame : Regist
         ManaReso.SetActive("Da_ScoreTit", true);
         ManaReso.SetActive("Da_GetAward", true);
         ManaReso.SetActive("Da_FlowerGroup", !Award.FlowerLock);
+        ManaReso.SetText("Da_FlowerLab", Language.GetStr("FlowerName", "Flower" + Award.FlowerID));
         ManaReso.Get("Da_ScoreTit").GetComponent<UnityEngine.UI.Text>().text = Language.GetStr("UI", "Da_ScoreTit") + " " + Score;
     }
 }
