@@ -84,16 +84,18 @@ public class ManaCenter : Regist
     {
         URLRequestData data = new URLRequestData(true);
         data.Add("ID", id);
-        JsonData json = ManaServer.Request("load", data);
-        if (json == null)
+        ManaServer.Request("load", data, json =>
         {
-            Bubble.Show(null, Language.GetStr("Common", "UnknownID"));
-            return;
-        }
-        ManaData.PlayerDoc.LoadXml((string)json["Data"]);
-        ManaData.SaveXml();
-        ManaReso.SetText("L_UserLab", ManaServer.ID);
-        ManaGarden.ShowGarden(ManaData.PlayerDoc);
-        ManaReso.Get("La_Info").TweenBacCG();
+            if (json == null)
+            {
+                Bubble.Show(null, Language.GetStr("Common", "UnknownID"));
+                return;
+            }
+            ManaData.PlayerDoc.LoadXml((string)json["Data"]);
+            ManaData.SaveXml();
+            ManaReso.SetText("L_UserLab", ManaServer.ID);
+            ManaGarden.ShowGarden(ManaData.PlayerDoc);
+            ManaReso.Get("La_Info").TweenBacCG();
+        });
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Xml;
 using LitJson;
 using UnityEngine;
@@ -59,14 +60,16 @@ public class ManaServer : Regist
     {
         URLRequestData data = new URLRequestData(true);
         data.Add("ID", ID);
-        JsonData json = Request("login", data);
-        Connect = json != null;
-        if (Connect)
+        Request("login", data, json =>
         {
-            ManaData.SetPlayerString("ID", (string)json["ID"]);
-            ManaReso.SetText("L_UserLab", ID);
-        }
-        callback(json);
+            Connect = json != null;
+            if (Connect)
+            {
+                ManaData.SetPlayerString("ID", (string)json["ID"]);
+                ManaReso.SetText("L_UserLab", ID);
+            }
+            callback(json);
+        });
     }
 
     public static void Save()
@@ -74,7 +77,7 @@ public class ManaServer : Regist
         URLRequestData data = new URLRequestData(true);
         data.Add("ID", ID);
         data.Add("Data", ManaData.PlayerDoc.OuterXml);
-        Request("save", data);
+        Request("save", data, json => { });
     }
 
     /// <summary>
@@ -85,21 +88,31 @@ public class ManaServer : Regist
         URLRequestData data = new URLRequestData(true);
         data.Add("ID", ID);
         data.Add("Text", ManaReso.Get<InputField>("Lb_InputField").text);
-        Request("report", data);
+        Request("report", data, json => { });
         ManaReso.Get("Lb_Info").TweenBacCG();
     }
 
     /// <summary>
-    /// The server's answer, or null when it can't be reached or refuses.
+    /// The callback gets the server's answer once it arrives, or null when the server can't be
+    /// reached or refuses.
     /// </summary>
-    public static JsonData Request(string path, URLRequestData data)
+    public static void Request(string path, URLRequestData data, UnityAction<JsonData> callback)
+    {
+        Auxiliary.Instance.StartCoroutine(IRequest(path, data, callback));
+    }
+
+    private static IEnumerator IRequest(string path, URLRequestData data, UnityAction<JsonData> callback)
     {
         WWW www = new WWW(Url + path, data.GetDataForm());
-        if (!string.IsNullOrEmpty(www.error))
+        yield return www;
+        if (string.IsNullOrEmpty(www.error))
+        {
+            callback(JsonMapper.ToObject(www.text));
+        }
+        else
         {
             Debuger.LogError(path + ": " + www.error);
-            return null;
+            callback(null);
         }
-        return JsonMapper.ToObject(www.text);
     }
 }

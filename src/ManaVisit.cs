@@ -46,16 +46,18 @@ public class ManaVisit : Regist
     {
         URLRequestData data = new URLRequestData(true);
         data.Add("ID", ManaServer.ID);
-        JsonData json = ManaServer.Request("random", data);
-        if (json == null)
+        ManaServer.Request("random", data, json =>
         {
-            Bubble.Show(null, Language.GetStr("Common", "NoVisit"));
-            return;
-        }
-        Archive = new XmlDocument();
-        Archive.LoadXml((string)json["Data"]);
-        LoadComplete = true;
-        Enter();
+            if (json == null)
+            {
+                Bubble.Show(null, Language.GetStr("Common", "NoVisit"));
+                return;
+            }
+            Archive = new XmlDocument();
+            Archive.LoadXml((string)json["Data"]);
+            LoadComplete = true;
+            Enter();
+        });
     }
 
     /// <summary>

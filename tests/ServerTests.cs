@@ -12,7 +12,10 @@ public class ServerTests
     {
         Game.Start();
         Assert.True(Game.Active("Fg_Reconnect"));
-        Game.Click("Fg_Btn");
+        Engine.Click("Fg_Btn");
+        Assert.True(Game.Shows("Fg_Lab: Logging in..."));
+        Assert.False(ManaReso.Get<Button>("Fg_Btn").interactable);
+        Engine.Run(1);
         Assert.True(Game.Shows("Fg_Lab: Could not connect. Try again."));
         Assert.Equal("", ManaServer.ID);
 
