@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Plain stand-in for the award of a round: coins and diamonds by the score, and a flower once
@@ -63,6 +64,7 @@ public class ManaMiniGame : Regist
     public static int Score;
     public static float Timer;
     public static XmlDocument Config;
+    private static float RoundTime;
     public static List<MiniItem> OpList = new List<MiniItem>();
     public static List<MiniItem> FadeList = new List<MiniItem>();
     public static List<MiniItem> IdleList = new List<MiniItem>();
@@ -73,6 +75,7 @@ public class ManaMiniGame : Regist
     {
         Config = new XmlDocument();
         Config.LoadXml(ManaReso.Load<TextAsset>("award_config", Folder.Config).text);
+        RoundTime = float.Parse(Config.DocumentElement.GetAttribute("Time"));
     }
 
     public static void GameEnter()
@@ -102,15 +105,15 @@ public class ManaMiniGame : Regist
         ManaReso.Get("D_PrepareLab").StreamReForScale().AddEventOnetime(EventType.ForwardFinish, () =>
         {
             Playing = true;
-            Timer = float.Parse(Config.DocumentElement.GetAttribute("Time"));
+            Timer = RoundTime;
         });
     }
 
     public void Update()
     {
         if (!Playing || Pause) return;
-        Timer -= UnityEngine.Time.deltaTime;
-        ManaReso.Get<UnityEngine.UI.Image>("D_TimerIcon").material.SetFloat("_Fill", Timer / float.Parse(Config.DocumentElement.GetAttribute("Time")));
+        Timer -= Time.deltaTime;
+        ManaReso.Get<Image>("D_TimerIcon").material.SetFloat("_Fill", Timer / RoundTime);
         if (Timer <= 0)
         {
             GameEnd();
@@ -211,6 +214,6 @@ public class ManaMiniGame : Regist
         ManaReso.SetActive("Da_GetAward", true);
         ManaReso.SetActive("Da_FlowerGroup", !Award.FlowerLock);
         ManaReso.SetText("Da_FlowerLab", Language.GetStr("FlowerName", "Flower" + Award.FlowerID));
-        ManaReso.Get("Da_ScoreTit").GetComponent<UnityEngine.UI.Text>().text = Language.GetStr("UI", "Da_ScoreTit") + " " + Score;
+        ManaReso.Get<Text>("Da_ScoreTit").text = Language.GetStr("UI", "Da_ScoreTit") + " " + Score;
     }
 }

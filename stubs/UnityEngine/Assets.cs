@@ -27,7 +27,6 @@ namespace UnityEngine
         private string url;
         public string error;
         public byte[] bytes = new byte[0];
-        public bool isDone = true;
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
         public WWW(string url) : this(url, null) { }
@@ -63,7 +62,6 @@ namespace UnityEngine
     public class AssetBundleRequest
     {
         public Object asset;
-        public bool isDone = true;
     }
 
     public class AssetBundle : Object

@@ -274,14 +274,17 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public static Camera main { get { return Object.FindObjectsOfType<Camera>().Length > 0 ? Object.FindObjectsOfType<Camera>()[0] : null; } }
-        public Vector3 WorldToScreenPoint(Vector3 position) { return position + new Vector3(Screen.width / 2f, Screen.height / 2f, 0); }
-    }
+        public static Camera main
+        {
+            get
+            {
+                var cameras = Object.FindObjectsOfType<Camera>();
+                return cameras.Length > 0 ? cameras[0] : null;
+            }
+        }
 
-    public static class Screen
-    {
-        public static int width = 1280;
-        public static int height = 720;
+        // A camera at the origin that looks straight on, one unit a pixel.
+        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
     }
 
     public class Material : Object
@@ -309,8 +312,7 @@ namespace UnityEngine
 
     public class Font : Object
     {
-        public int fontSize;
-        public static Font CreateDynamicFontFromOSFont(string fontname, int size) { return new Font { name = fontname, fontSize = size }; }
+        public static Font CreateDynamicFontFromOSFont(string fontname, int size) { return new Font { name = fontname }; }
     }
 
     public class SpriteRenderer : Behaviour
