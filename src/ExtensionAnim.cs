@@ -109,27 +109,36 @@ public class TweenRoot : MonoBehaviour
     }
 }
 
-public class TweenFloat : TweenRoot
+/// <summary>
+/// Sets a value between Origin and Destination as the tween runs.
+/// </summary>
+public abstract class TweenLerp<T> : TweenRoot
 {
-    public float Origin;
-    public float Destination;
-    public UnityAction<float> Set;
+    public T Origin;
+    public T Destination;
+    public UnityAction<T> Set;
 
     protected override void Apply(float progress)
     {
-        Set(Origin + (Destination - Origin) * Ease(progress));
+        Set(Lerp(Ease(progress)));
+    }
+
+    protected abstract T Lerp(float t);
+}
+
+public class TweenFloat : TweenLerp<float>
+{
+    protected override float Lerp(float t)
+    {
+        return Origin + (Destination - Origin) * t;
     }
 }
 
-public class TweenVector : TweenRoot
+public class TweenVector : TweenLerp<Vector3>
 {
-    public Vector3 Origin;
-    public Vector3 Destination;
-    public UnityAction<Vector3> Set;
-
-    protected override void Apply(float progress)
+    protected override Vector3 Lerp(float t)
     {
-        Set(Vector3.LerpUnclamped(Origin, Destination, Ease(progress)));
+        return Vector3.LerpUnclamped(Origin, Destination, t);
     }
 }
 
@@ -167,15 +176,11 @@ public class TweenRect : TweenVector
 {
 }
 
-public class TweenGra : TweenRoot
+public class TweenGra : TweenLerp<Color>
 {
-    public Graphic Target;
-    public Color Origin;
-    public Color Destination;
-
-    protected override void Apply(float progress)
+    protected override Color Lerp(float t)
     {
-        Target.color = Color.LerpUnclamped(Origin, Destination, Ease(progress));
+        return Color.LerpUnclamped(Origin, Destination, t);
     }
 }
 
@@ -243,16 +248,7 @@ public static class ExtensionAnim
         return tween;
     }
 
-    private static T CreateFloat<T>(Component target, float origin, float destination, float duration, bool originActive, bool destinationActive, Curve curve, UnityAction<float> set) where T : TweenFloat
-    {
-        T tween = Create<T>(target, duration, originActive, destinationActive, curve);
-        tween.Origin = origin;
-        tween.Destination = destination;
-        tween.Set = set;
-        return tween;
-    }
-
-    private static T CreateVector<T>(Component target, Vector3 origin, Vector3 destination, float duration, bool originActive, bool destinationActive, Curve curve, UnityAction<Vector3> set) where T : TweenVector
+    private static T CreateLerp<T, V>(Component target, V origin, V destination, float duration, bool originActive, bool destinationActive, Curve curve, UnityAction<V> set) where T : TweenLerp<V>
     {
         T tween = Create<T>(target, duration, originActive, destinationActive, curve);
         tween.Origin = origin;
@@ -264,7 +260,7 @@ public static class ExtensionAnim
     public static TweenCG CreateTweenCG(this Component target, float origin, float destination, float duration, bool originActive, bool destinationActive, Curve curve)
     {
         CanvasGroup group = target.GetComponent<CanvasGroup>() ?? target.gameObject.AddComponent<CanvasGroup>();
-        TweenCG tween = CreateFloat<TweenCG>(target, origin, destination, duration, originActive, destinationActive, curve, value => { group.alpha = value; });
+        TweenCG tween = CreateLerp<TweenCG, float>(target, origin, destination, duration, originActive, destinationActive, curve, value => { group.alpha = value; });
         tween.CanvasGroup = group;
         return tween;
     }
@@ -282,17 +278,14 @@ public static class ExtensionAnim
 
     public static TweenRoot CreateTweenGra(this Component target, Color origin, Color destination, float duration, bool originActive, bool destinationActive, Curve curve)
     {
-        TweenGra tween = Create<TweenGra>(target, duration, originActive, destinationActive, curve);
-        tween.Target = target.GetComponent<Graphic>();
-        tween.Origin = origin;
-        tween.Destination = destination;
-        return tween;
+        Graphic graphic = target.GetComponent<Graphic>();
+        return CreateLerp<TweenGra, Color>(target, origin, destination, duration, originActive, destinationActive, curve, value => { graphic.color = value; });
     }
 
     public static TweenRoot CreateTweenScale(this Component target, Vector3 origin, Vector3 destination, float duration, bool originActive, bool destinationActive, Curve curve)
     {
         Transform tra = target.transform;
-        return CreateVector<TweenScale>(target, origin, destination, duration, originActive, destinationActive, curve, value => { tra.localScale = value; });
+        return CreateLerp<TweenScale, Vector3>(target, origin, destination, duration, originActive, destinationActive, curve, value => { tra.localScale = value; });
     }
 
     public static TweenRoot CreateTweenVec2D(this Component target, Vector3 destination, float duration, bool world, bool originActive, bool destinationActive, Curve curve)
@@ -303,19 +296,19 @@ public static class ExtensionAnim
     public static TweenRoot CreateTweenVec2D(this Component target, Vector3 origin, Vector3 destination, float duration, bool world, bool originActive, bool destinationActive, Curve curve)
     {
         Transform tra = target.transform;
-        return CreateVector<TweenVec>(target, origin, destination, duration, originActive, destinationActive, curve, value => { tra.position = value; });
+        return CreateLerp<TweenVec, Vector3>(target, origin, destination, duration, originActive, destinationActive, curve, value => { tra.position = value; });
     }
 
     public static TweenRoot CreateTweenRect(this Component target, Vector3 origin, Vector3 destination, float duration, bool originActive, bool destinationActive, Curve curve, bool children)
     {
         RectTransform rect = target.GetComponent<RectTransform>();
-        return CreateVector<TweenRect>(target, origin, destination, duration, originActive, destinationActive, curve, value => { rect.sizeDelta = value; });
+        return CreateLerp<TweenRect, Vector3>(target, origin, destination, duration, originActive, destinationActive, curve, value => { rect.sizeDelta = value; });
     }
 
     public static TweenRoot CreateTweenOutline(this Component target, float origin, float destination, float duration, bool originActive, bool destinationActive, Curve curve)
     {
         Outline outline = target.GetComponent<Outline>();
-        TweenOutline tween = CreateFloat<TweenOutline>(target, origin, destination, duration, originActive, destinationActive, curve, value =>
+        TweenOutline tween = CreateLerp<TweenOutline, float>(target, origin, destination, duration, originActive, destinationActive, curve, value =>
         {
             Color color = outline.effectColor;
             outline.effectColor = new Color(color.r, color.g, color.b, value);
@@ -327,13 +320,13 @@ public static class ExtensionAnim
     public static TweenRoot CreateTweenFont(this Component target, float origin, float destination, float duration, bool originActive, bool destinationActive, Curve curve)
     {
         Text text = target.GetComponent<Text>();
-        return CreateFloat<TweenFont>(target, origin, destination, duration, originActive, destinationActive, curve, value => { text.fontSize = (int)value; });
+        return CreateLerp<TweenFont, float>(target, origin, destination, duration, originActive, destinationActive, curve, value => { text.fontSize = (int)value; });
     }
 
     public static TweenRoot CreateTweenSr(this Component target, float origin, float destination, float duration, bool originActive, bool destinationActive, Curve curve)
     {
         SpriteRenderer sr = target.GetComponent<SpriteRenderer>();
-        return CreateFloat<TweenSr>(target, origin, destination, duration, originActive, destinationActive, curve, value =>
+        return CreateLerp<TweenSr, float>(target, origin, destination, duration, originActive, destinationActive, curve, value =>
         {
             sr.color = new Color(sr.color.r, sr.color.g, sr.color.b, value);
         });
@@ -342,7 +335,7 @@ public static class ExtensionAnim
     public static TweenRoot CreateTweenAudio(this Component target, float origin, float destination, float duration, bool originActive, bool destinationActive, Curve curve)
     {
         AudioSource source = target.GetComponent<AudioSource>();
-        return CreateFloat<TweenAudio>(target, origin, destination, duration, originActive, destinationActive, curve, value =>
+        return CreateLerp<TweenAudio, float>(target, origin, destination, duration, originActive, destinationActive, curve, value =>
         {
             source.volume = value;
             if (!source.isPlaying) source.Play();

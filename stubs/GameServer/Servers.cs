@@ -49,47 +49,57 @@ public static class Servers
     // NIST's format: "\nJJJJJ YY-MM-DD HH:MM:SS TT L H msADV UTC(NIST) *\n", JJJJJ the Modified Julian Day.
     static void ServeDaytime(object listener)
     {
-        try
+        while (true)
         {
-            while (true)
+            TcpClient client;
+            try
             {
-                using (TcpClient client = ((TcpListener)listener).AcceptTcpClient())
-                {
-                    DateTime now = DateTime.UtcNow;
-                    int mjd = (int)(now.Date - new DateTime(1858, 11, 17)).TotalDays;
-                    byte[] answer = Encoding.ASCII.GetBytes("\n" + mjd + " " + now.ToString("yy-MM-dd HH:mm:ss") + " 00 0 0 0.0 UTC(NIST) * \n");
-                    client.GetStream().Write(answer, 0, answer.Length);
-                }
+                client = ((TcpListener)listener).AcceptTcpClient();
             }
-        }
-        catch (SocketException)
-        {
+            catch (Exception)
+            {
+                return;
+            }
+            using (client)
+            {
+                DateTime now = DateTime.UtcNow;
+                int mjd = (int)(now.Date - new DateTime(1858, 11, 17)).TotalDays;
+                byte[] answer = Encoding.ASCII.GetBytes("\n" + mjd + " " + now.ToString("yy-MM-dd HH:mm:ss") + " 00 0 0 0.0 UTC(NIST) * \n");
+                client.GetStream().Write(answer, 0, answer.Length);
+            }
         }
     }
 
+    // Each request's answer; a request it can't read gets 400. Ends when the listener is closed.
     static void ServeHttp(object listener)
     {
-        try
+        while (true)
         {
-            while (true)
+            HttpListenerContext context;
+            try
             {
-                HttpListenerContext context = ((HttpListener)listener).GetContext();
+                context = ((HttpListener)listener).GetContext();
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            string answer = null;
+            try
+            {
                 string body = new StreamReader(context.Request.InputStream).ReadToEnd();
                 string cipher = body.Split('&').Where(f => f.StartsWith("v=")).Select(f => Uri.UnescapeDataString(f.Substring(2))).First();
                 JsonData request = JsonMapper.ToObject(DecryptionUtil.Decryption(cipher));
-                string answer;
                 lock (Players) answer = Answer(context.Request.Url.AbsolutePath.Trim('/'), request);
                 context.Response.StatusCode = answer == null ? 404 : 200;
-                byte[] bytes = Encoding.UTF8.GetBytes(answer ?? "{}");
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
             }
-        }
-        catch (HttpListenerException)
-        {
-        }
-        catch (ObjectDisposedException)
-        {
+            catch (Exception)
+            {
+                context.Response.StatusCode = 400;
+            }
+            byte[] bytes = Encoding.UTF8.GetBytes(answer ?? "{}");
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
         }
     }
 
