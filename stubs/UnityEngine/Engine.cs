@@ -60,14 +60,18 @@ namespace UnityEngine
             Find<InputField>(name).GetComponent<InputField>().text = text;
         }
 
-        // Each Text on screen as "Name: text": active in the hierarchy, no CanvasGroup above at alpha 0.
+        // Each Text and each SpriteRenderer's sprite on screen as "Name: text": active in the hierarchy,
+        // no CanvasGroup above at alpha 0.
         public static List<string> Show()
         {
             var lines = new List<string>();
             foreach (var go in GameObject.All)
             {
                 var text = go.GetComponent<Text>();
-                if (text != null && text.text != "" && go.activeInHierarchy && Visible(go.transform)) lines.Add(go.name + ": " + text.text);
+                var renderer = go.GetComponent<SpriteRenderer>();
+                if (!go.activeInHierarchy || !Visible(go.transform)) continue;
+                if (text != null && text.text != "") lines.Add(go.name + ": " + text.text);
+                if (renderer != null && renderer.sprite != null) lines.Add(go.name + ": " + renderer.sprite.name);
             }
             return lines;
         }
