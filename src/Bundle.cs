@@ -193,7 +193,7 @@ public class Bundle : MonoBehaviour
         }
         else if (Application.isWebPlayer)
         {
-            return Path.GetDirectoryName(Application.absoluteURL).Replace("\\", "/") + "/StreamingAssets";
+            return Application.absoluteURL.Substring(0, Application.absoluteURL.LastIndexOf('/')) + "/StreamingAssets/Bundle/Windows/";
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
@@ -205,7 +205,7 @@ public class Bundle : MonoBehaviour
         }
         else
         {
-            return "file://" + Application.streamingAssetsPath;
+            return "file://" + Application.streamingAssetsPath + "/Bundle/Windows/";
         }
     }
 

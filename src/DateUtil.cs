@@ -54,11 +54,11 @@ public class DateUtil
     {
         DateTime dt = new DateTime(year, 1, 1);
         dt = dt.AddDays(7 * weekNum);
-        weekStart = dt.AddDays(-(int)dt.DayOfWeek + 1);
-        weekeEnd = dt.AddDays(6 - (int)dt.DayOfWeek + 1);
+        weekStart = dt.AddDays(-(((int)dt.DayOfWeek + 6) % 7));
+        weekeEnd = dt.AddDays(6 - ((int)dt.DayOfWeek + 6) % 7);
     }
 
-    //获取一年中周数的最大值(不是52就是53）
+    //获取一年中周数的最大值(53，首日为周六的闰年为54）
     public static int GetYearWeekCount(int year)
     {
         DateTime yearFirstDate;//年的第一天
@@ -78,7 +78,7 @@ public class DateUtil
         {
             yearLastDate = yearFirstDate.AddYears(1).AddDays(-1);//取得该年的最后一天
             int yearLastDayOfYear = yearLastDate.DayOfYear;//取得年的最后一天是第几天
-            int days = yearLastDayOfYear / 7 + 2;
+            int days = (yearLastDayOfYear + yearFirstdayOfWeek + 6) / 7;
             return days;
         }
     }
@@ -200,7 +200,7 @@ public class DateUtil
             };
 
             // 每次连接都随机选不同的NIST主机
-            int[] randList ={ 3, 2, 4, 8, 9, 6, 11, 5, 10, 0, 1, 7, 12 };
+            int[] randList ={ 3, 2, 4, 8, 9, 6, 11, 5, 10, 0, 1, 7, 12, 13 };
             String NISThost = null;
             const int daytimePort = 13;
 
@@ -208,12 +208,11 @@ public class DateUtil
             Int32 bytes = 0;
             Byte[] buffer = new Byte[1024];
 
-            TcpClient client = new TcpClient();
-
-            for (int i = 0; i < 13; i++)
+            for (int i = 0; i < randList.Length; i++)
             {
                 NISThost = NISThosts[randList[i], 1];
                 if (TimeHost != null) NISThost = TimeHost;
+                TcpClient client = new TcpClient();
                 try
                 {
                     client.Connect(NISThost, daytimePort);
@@ -224,6 +223,7 @@ public class DateUtil
                 }
                 catch (Exception)//如果该主机连接不上，则换下一个
                 {
+                    client.Close();
                     continue;
                 }
             }

@@ -13,6 +13,11 @@ public class CalendarTests
         Assert.Equal(31, DateUtil.HowMonthDay(2023, 12));
         Assert.Equal(DayOfWeek.Wednesday, DateUtil.GetDayOfWeekByHashCode(3));
         Assert.Equal(53, DateUtil.GetYearWeekCount(2024));
+        Assert.Equal(53, DateUtil.GetYearWeekCount(2026));
+        DateTime weekStart, weekEnd;
+        DateUtil.GetWeek(2023, 0, out weekStart, out weekEnd);
+        Assert.Equal(new DateTime(2022, 12, 26), weekStart);
+        Assert.Equal(new DateTime(2023, 1, 1), weekEnd);
         DateTime time = new DateTime(2026, 12, 18, 10, 0, 0);
         Assert.Equal(time, DateUtil.GetTime(DateUtil.ConvertDateTimeInt(time).ToString()));
     }

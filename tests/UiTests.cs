@@ -147,7 +147,10 @@ public class UiTests
         Application.isMobilePlatform = true;
         Assert.Equal(path + "/Bundle/Android/", Bundle.GetStreamPath());
         Application.isMobilePlatform = false;
-        Assert.Equal("file://" + path, Bundle.GetStreamPath());
+        Assert.Equal("file://" + path + "/Bundle/Windows/", Bundle.GetStreamPath());
+        Application.isWebPlayer = true;
+        Application.absoluteURL = "https://example.com/garden/game.unity3d";
+        Assert.Equal("https://example.com/garden/StreamingAssets/Bundle/Windows/", Bundle.GetStreamPath());
     }
 
     [Fact]
