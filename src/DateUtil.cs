@@ -71,15 +71,15 @@ public class DateUtil
         {
             yearLastDate = yearFirstDate.AddYears(1).AddDays(-1);//取得该年的最后一天
             int yearLastDayOfYear = yearLastDate.DayOfYear;//取得年的最后一天是第几天
-            int days = yearLastDayOfYear / 7 + 1;
-            return days;
+            int weeks = yearLastDayOfYear / 7 + 1;
+            return weeks;
         }
         else
         {
             yearLastDate = yearFirstDate.AddYears(1).AddDays(-1);//取得该年的最后一天
             int yearLastDayOfYear = yearLastDate.DayOfYear;//取得年的最后一天是第几天
-            int days = (yearLastDayOfYear + yearFirstdayOfWeek + 6) / 7;
-            return days;
+            int weeks = (yearLastDayOfYear + yearFirstdayOfWeek + 6) / 7;
+            return weeks;
         }
     }
 
@@ -233,7 +233,6 @@ public class DateUtil
             // 从NIST返回的一段字符串中提取出日期和时间
             char[] split = new Char[] { ' ' };
 
-            standardTime = new DateTime();
             String[] temp = dateString.Split(split);
             standardTime = DateTime.ParseExact(temp[1] + " " + temp[2], "yy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 

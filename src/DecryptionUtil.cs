@@ -76,7 +76,6 @@ public class DecryptionUtil
         {
             stringBuilder.AppendFormat("{0:X2}", b);
         }
-        stringBuilder.ToString();
         //返回加密后的字符串
         return stringBuilder.ToString();
     }

@@ -271,7 +271,7 @@ public class Language
     }
 
     ///去系统语言，不是中国的都返回英语
-    public static string GetSpecifiedLang1()
+    public static string GetSpecifiedLang()
     {
         string language = string.Empty;
         if (Application.systemLanguage.ToString() == SystemLanguage.ChineseSimplified.ToString())
@@ -296,7 +296,6 @@ public class Language
     /// </summary>
     static bool isInEnabled(string value)
     {
-        bool ok = false;
         string[] supports = System.Enum.GetNames(typeof(Enabled));
         foreach (string item in supports)
         {
@@ -306,7 +305,7 @@ public class Language
             }
         }
 
-        return ok;
+        return false;
     }
 
     #endregion
@@ -314,7 +313,7 @@ public class Language
 
     public static bool IsLanguageInit()
     {
-        return xml == null ? false : true;
+        return xml != null;
     }
 
     /// <summary>

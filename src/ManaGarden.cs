@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public class FlowerInfo
 {
-    public int ID_;
+    public int ID;
     public bool Special;
     public Sprite Icon;
     public UIPartical UIPartical;
@@ -67,13 +67,13 @@ public class ManaGarden : Regist
         config.LoadXml(ManaReso.Load<TextAsset>("flower_config", Folder.Config).text);
         foreach (XmlElement node in config.DocumentElement.ChildNodes)
         {
-            FlowerInfo info = new FlowerInfo { ID_ = int.Parse(node.GetAttribute("ID")), Special = node.GetAttribute("Special") == "True" };
-            info.Icon = ManaReso.LoadSprite("Flower" + info.ID_, Folder.Scene);
+            FlowerInfo info = new FlowerInfo { ID = int.Parse(node.GetAttribute("ID")), Special = node.GetAttribute("Special") == "True" };
+            info.Icon = ManaReso.LoadSprite("Flower" + info.ID, Folder.Scene);
             Transform item = ManaReso.Get("FlowerItem", Folder.UI, false, ManaReso.Get(info.Special ? "G_SpecialScrr" : "G_RegularScrr"), false, ObjType.FlowerItem);
-            item.name = "FlowerItem" + info.ID_;
-            ManaLan.Add(item.GetChild(0).GetComponent<Text>(), new LanStr("FlowerName", "Flower" + info.ID_));
+            item.name = "FlowerItem" + info.ID;
+            ManaLan.Add(item.GetChild(0).GetComponent<Text>(), new LanStr("FlowerName", "Flower" + info.ID));
             info.UIPartical = new UIPartical { Item = item, Animator = item.GetComponent<Animator>() };
-            int id = info.ID_;
+            int id = info.ID;
             item.GetComponent<Button>().AddButtonEvent(() =>
             {
                 ManaAudio.PlayClip(Clip.BtnClip);
@@ -99,7 +99,7 @@ public class ManaGarden : Regist
         List<int> album = Ids(ManaData.PlayerDoc, "Album");
         foreach (FlowerInfo info in FlowerInfoDic.Values)
         {
-            info.UIPartical.Item.SetActive(album.Contains(info.ID_));
+            info.UIPartical.Item.SetActive(album.Contains(info.ID));
         }
     }
 

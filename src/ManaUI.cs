@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using JsonDataType = LitJson.JsonData;
+using LitJson;
 
 public class ManaUI : Regist
 {
@@ -349,7 +349,7 @@ public class ManaUI : Regist
                         ManaReso.SetActive("Da_Flower", true);
                         ManaReso.Get<Image>("Da_FlowerIcon").sprite = info.Icon;
                         ExtensionResize.Resize(ManaReso.Get<Image>("Da_FlowerIcon"), true, 0.2f, 0.2f);
-                        ManaReso.SetText("Da_FlowerLab", Language.GetStr("FlowerName","Flower" + info.ID_ ));
+                        ManaReso.SetText("Da_FlowerLab", Language.GetStr("FlowerName","Flower" + info.ID ));
                         Auxiliary.Instance.DelayCall(() => { ManaReso.Get<Text>("Da_FlowerLab").SetLayoutDirty(); }, 2);
                     }
                 });
@@ -459,7 +459,6 @@ public class ManaUI : Regist
                 };
                 bool pingPong = false;
                 bool reverse = false;
-                int curveID = 1;
                 bool resume = false;
                 List<UnityAction> eventForwardAction = new List<UnityAction> {
                     () => { lab.text = "3"; ManaAudio.PlayClip(Clip.BubbleClip); },
@@ -471,7 +470,7 @@ public class ManaUI : Regist
                     () => { lab.text = Language.GetStr("UI", "D_PrepareLab"); ManaAudio.PlayClip(Clip.CurrentClip); },
                     () => { },
                 };
-                ExtensionAnim.CreateStreamScale(preComponent, src, des, stateChange, pingPong, reverse, (Curve)curveID, resume, eventForwardAction);
+                ExtensionAnim.CreateStreamScale(preComponent, src, des, stateChange, pingPong, reverse, Curve.EaseOutQuad, resume, eventForwardAction);
             }
             { //Star
                 ExtensionAnim.CreateTweenScale(ManaReso.Get("Da_Star1"), Vector3.zero, new Vector3(1, 1, 1), 0.25f, false, true, Curve.EaseOutQuad);
@@ -767,9 +766,8 @@ public class ManaUI : Regist
                 #endregion
                 { //Fade In/Out
                     TweenRoot tweenRoot = ExtensionAnim.CreateTweenGra(ManaReso.Get("F_Manage"), new Color(0, 0, 0, 0.7058824f), 0.5f, true, true, Curve.EaseOutQuad);
-                    TweenRoot tween0 = tweenRoot;
-                    tweenRoot.OnForwardStart += () => { tween0.Duration = 0.5f; };
-                    tweenRoot.OnBackwardStart += () => { tween0.Duration = 0.25f; };
+                    tweenRoot.OnForwardStart += () => { tweenRoot.Duration = 0.5f; };
+                    tweenRoot.OnBackwardStart += () => { tweenRoot.Duration = 0.25f; };
                     tweenRoot.OnBackwardFinish += () =>
                     {
                         Transform trans;
@@ -967,7 +965,7 @@ public class ManaUI : Regist
         }
         { //Group E
             { //J_Tips
-                TweenRoot tweenGroup = ExtensionAnim.CreateTweenCG(ManaReso.Get("J_Info"), 0, 0.9f, 0.25f, false, true, Curve.EaseOutQuad);
+                ExtensionAnim.CreateTweenCG(ManaReso.Get("J_Info"), 0, 0.9f, 0.25f, false, true, Curve.EaseOutQuad);
             }
             { //K_Bubble
                 Extension.AddScript<Bubble>(ManaReso.Get("K_Bubble"));
@@ -1216,7 +1214,7 @@ public class ManaUI : Regist
         hudTarget.PosTra = ManaPlayer.Player.ChildDic["EnterGameTra"];
     }
 
-    public void LoginCallback(JsonDataType jsonData)
+    public void LoginCallback(JsonData jsonData)
     {
         if (ManaServer.Connect)
         {

@@ -56,7 +56,7 @@ public class StartTests
         Assert.Equal("https://example.com/garden/android", Language.GetShareUrl());
         Assert.Same(Language.GetFont(), Language.GetFont());
         Assert.NotSame(Language.GetSystemFont(), Language.GetSystemFont());
-        Assert.Equal("English", Language.GetSpecifiedLang1());
+        Assert.Equal("English", Language.GetSpecifiedLang());
         Assert.Equal("XML/lan/English", Language.GetLanguagePath());
         Assert.True(Language.IsLanguageInit());
         Language.LoadFromResource();
